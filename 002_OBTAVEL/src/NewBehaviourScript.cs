@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Empty component with no behaviour.
+/// </summary>
+public class NewBehaviourScript : MonoBehaviour {
+
+	void Start () {
+
+	}
+
+	void Update () {
+
+	}
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+
+namespace OBTAVEL.SceneManagement
+{
+    [InitializeSceneOffer]
+    public class SleeplessSceneOffer : SleeplessSceneBaseOffer
+    {
+        /// <summary>
+        /// Always empty, so ScenesList names no scene for this offer.
+        /// </summary>
+        private readonly HashSet<string> slepless_scenes = new HashSet<string>();
+        public override HashSet<string> ScenesList()
+        {
+            return slepless_scenes;
+        }
+    }
+}
