@@ -49,9 +49,10 @@ public class TouchController : MonoBehaviour
             {
                 MovingDirection moveDirection = MovingDirection.None;
 
-                // Player x minus finger world x. With the player at 2 and the finger at 0.5 this
-                // gives 1.5, and so Right. Within 0.1 either way the direction stays None.
-                float moveAmount = PlayerController.Instance.transform.position.x - Camera.main.ScreenToWorldPoint(gesture.position).x;
+                // Finger world x minus player x, so the player steers toward the finger. With the
+                // finger at 2 and the player at 0.5 this gives 1.5, and so Right. Within 0.1 either
+                // way the direction stays None.
+                float moveAmount = Camera.main.ScreenToWorldPoint(gesture.position).x - PlayerController.Instance.transform.position.x;
               
                 //if player touch into toch zone
                 if (controllType == 5)
