@@ -1,0 +1,31 @@
+using OBTAVEL.Linker;
+using UnityEngine;
+
+namespace OBTAVEL
+{
+    /// <summary>
+    /// The project settings, loaded once from Resources/OBTAVELSettings.
+    /// </summary>
+    public static class OBTAVELSettings
+    {
+        static OBTAVELSettingsData loaded;
+
+        public static OBTAVELSettingsData settings
+        {
+            get
+            {
+                if (loaded == null)
+                {
+                    loaded = Resources.Load<ProjectSettingsContainer>("OBTAVELSettings");
+                    if (loaded == null)
+                    {
+                        // Empty settings keep the callers working: no providers, no click sound.
+                        Debug.LogError("OBTAVELSettings: resource OBTAVELSettings not found.");
+                        loaded = ScriptableObject.CreateInstance<ProjectSettingsContainer>();
+                    }
+                }
+                return loaded;
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace PromoPlugin
+{
+    /// <summary>
+    /// Hashes for the promotion server requests.
+    /// </summary>
+    public static class Crypto
+    {
+        /// <summary>
+        /// MD5 of the UTF-8 text, as lowercase hex.
+        /// </summary>
+        public static string Md5Sum(string text)
+        {
+            return Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(text)));
+        }
+    }
+}
