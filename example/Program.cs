@@ -1,0 +1,118 @@
+using System;
+using System.Globalization;
+using System.IO;
+using Example;
+using OBTAVEL;
+using UnityEngine;
+
+/// <summary>
+/// The host: starts the player on a scene, runs frames of 1/30 s and feeds touches read from
+/// standard input, one a line: "X Y SECONDS" holds a finger at that screen pixel (moving it there
+/// if already down), "- SECONDS" waits with no finger. Every second and at the end it prints the
+/// scene's name and the on-screen UI texts. Logs go to stderr.
+/// Usage: Example [scene] [launch_intent]
+/// </summary>
+static class Program
+{
+    const float FrameLength = 1f / 30f;
+
+    static int frames;
+    static int printed_second;
+    static int printed_frame = -1;
+
+    static int Main(string[] args)
+    {
+        Console.OutputEncoding = System.Text.Encoding.UTF8;
+        string scene = args.Length > 0 ? args[0] : Scenes.game;
+        if (scene != Scenes.game && scene != Scenes.MainMenu && scene != Scenes.HomeADSBox && scene != Scenes.RateMeScene)
+        {
+            Console.Error.WriteLine("usage: Example [game|MainMenu|HomeADSBox|RateMeScene] [launch_intent] < touches.txt");
+            return 2;
+        }
+
+        UnityHost.data_folder = Path.Combine(AppContext.BaseDirectory, "save");
+        if (args.Length > 1)
+        {
+            NativeNotifications.SetLaunchIntent(args[1]);
+        }
+        UnityEngine.Random.InitState(1);
+        SceneBuilders.RegisterAll();
+        UnityHost.Start(scene);
+
+        bool finger_down = false;
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0 || parts[0].StartsWith("#"))
+            {
+                continue;
+            }
+            float x = 0, y = 0, seconds;
+            bool lift = parts.Length == 2 && parts[0] == "-";
+            bool hold = parts.Length == 3 && Number(parts[0], out x) && Number(parts[1], out y);
+            if (!(lift || hold) || !Number(parts[parts.Length - 1], out seconds))
+            {
+                Console.Error.WriteLine("skipped line (want \"X Y SECONDS\" or \"- SECONDS\"): " + line);
+                continue;
+            }
+
+            if (lift && finger_down)
+            {
+                UnityHost.TouchUp();
+                finger_down = false;
+            }
+            else if (hold && finger_down)
+            {
+                UnityHost.TouchMove(new Vector2(x, y));
+            }
+            else if (hold)
+            {
+                UnityHost.TouchDown(new Vector2(x, y));
+                finger_down = true;
+            }
+            Run(seconds);
+        }
+        if (finger_down)
+        {
+            UnityHost.TouchUp();
+            Run(FrameLength);
+        }
+        if (printed_frame != frames)
+        {
+            PrintScreen();
+        }
+        UnityHost.Quit();
+        return 0;
+    }
+
+    static bool Number(string text, out float value)
+    {
+        return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+    }
+
+    /// <summary>
+    /// Runs whole frames for the given time (at least one), printing at each new second.
+    /// </summary>
+    static void Run(float seconds)
+    {
+        int count = Math.Max(1, (int)Math.Round(seconds / FrameLength));
+        for (int i = 0; i < count; i++)
+        {
+            UnityHost.Step(FrameLength);
+            frames++;
+            if (frames * FrameLength >= printed_second + 1 - 1e-3f)
+            {
+                printed_second++;
+                PrintScreen();
+            }
+        }
+    }
+
+    static void PrintScreen()
+    {
+        printed_frame = frames;
+        Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0,6:0.0}s {1}: {2}",
+            frames * FrameLength, UnityHost.ActiveScene, string.Join(" | ", SceneBuilders.ScreenTexts())));
+    }
+}
