@@ -137,8 +137,9 @@ public static class GTransitions
 		for(int i = threads.Count - 1; i >= 0; i--)
 		{
 			GThread thread = threads[i];
-            // A paused thread keeps its elapsed time and does not advance until it is resumed.
-            if (thread.pause) continue;
+            // A paused thread keeps its elapsed time and does not advance until it is resumed,
+            // unless CompleteThread has moved it to the end.
+            if (thread.pause && thread.time < thread.duration + thread.delay) continue;
             
             if (thread.obj == null)
 			{
