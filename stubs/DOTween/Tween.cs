@@ -276,7 +276,7 @@ namespace DG.Tweening
                 angle += 180f + UnityEngine.Random.Range(-randomness, randomness);
                 float swing = strength * (1f - (float)i / count);
                 float radians = angle * Mathf.PI / 180f;
-                offsets[i] = new Vector3(Mathf.Cos(radians) * swing, Mathf.Sin(radians) * swing, 0f);
+                offsets[i] = new Vector3((float)Math.Cos(radians) * swing, (float)Math.Sin(radians) * swing, 0f);
             }
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Input, Touch, TouchPhase, KeyCode.
+// Stand-in for the Unity engine (UnityEngine): Input, Touch, TouchPhase.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,15 +10,6 @@ namespace UnityEngine
         Stationary = 2,
         Ended = 3,
         Canceled = 4
-    }
-
-    public enum KeyCode
-    {
-        None = 0,
-        Backspace = 8,
-        Return = 13,
-        Escape = 27,
-        Space = 32
     }
 
     /// <summary>One finger on the screen during a frame.</summary>
@@ -43,8 +34,6 @@ namespace UnityEngine
         internal static bool pending_up;
         internal static Vector2 last_position;
         internal static Vector3 accel = new Vector3(0f, 0f, -1f);
-        internal static readonly HashSet<KeyCode> keys_pending = new HashSet<KeyCode>();
-        internal static readonly HashSet<KeyCode> keys_down = new HashSet<KeyCode>();
 
         public static int touchCount => current.Length;
         public static Touch[] touches => (Touch[])current.Clone();
@@ -63,17 +52,10 @@ namespace UnityEngine
 
         /// <summary>Touch 0 simulates mouse button 0.</summary>
         public static bool GetMouseButtonDown(int button) => button == 0 && current.Length > 0 && current[0].phase == TouchPhase.Began;
-        public static bool GetMouseButtonUp(int button) => button == 0 && current.Length > 0 && current[0].phase == TouchPhase.Ended;
-        public static bool GetMouseButton(int button) => button == 0 && current.Length > 0 && current[0].phase != TouchPhase.Ended && current[0].phase != TouchPhase.Canceled;
-
-        public static bool GetKeyDown(KeyCode key) => keys_down.Contains(key);
 
         /// <summary>Start of a frame: turns what the host did into touch phases.</summary>
         internal static void BeginFrame()
         {
-            keys_down.Clear();
-            keys_down.UnionWith(keys_pending);
-            keys_pending.Clear();
             if (current.Length > 0 && (current[0].phase == TouchPhase.Ended || current[0].phase == TouchPhase.Canceled))
             {
                 current = no_touches;
@@ -108,8 +90,6 @@ namespace UnityEngine
             host_position = Vector2.zero;
             last_position = Vector2.zero;
             accel = new Vector3(0f, 0f, -1f);
-            keys_pending.Clear();
-            keys_down.Clear();
         }
     }
 }

@@ -144,11 +144,6 @@ namespace UnityEngine
         {
         }
 
-        public TextAsset(string text)
-        {
-            data = System.Text.Encoding.UTF8.GetBytes(text ?? "");
-        }
-
         public string text => WWW.Decode(data);
         public byte[] bytes => data;
     }

@@ -7,8 +7,6 @@ namespace UnityEngine
     /// <summary>2D collider; its shape is an axis-aligned box in world space.</summary>
     public class Collider2D : Behaviour
     {
-        public bool isTrigger { get; set; }
-
         /// <summary>World box (empty for a shapeless collider).</summary>
         internal virtual Rect WorldBox()
         {
@@ -98,20 +96,6 @@ namespace UnityEngine
                 }
             }
             return -1;
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames)
-            {
-                int layer = NameToLayer(n);
-                if (layer >= 0)
-                {
-                    mask |= 1 << layer;
-                }
-            }
-            return mask;
         }
     }
 

@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public static float time => time_value;
         public static float deltaTime => delta_time;
-        public static float unscaledTime => unscaled_time;
         public static float unscaledDeltaTime => unscaled_delta_time;
         /// <summary>Sum of the unscaled frame lengths since UnityHost.Start.</summary>
         public static float realtimeSinceStartup => realtime;

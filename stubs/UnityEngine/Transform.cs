@@ -81,10 +81,6 @@ namespace UnityEngine
             Engine.SetParent(this, parent, worldPositionStays);
         }
 
-        public int childCount => children.Count;
-
-        public Transform GetChild(int index) => children[index];
-
         /// <summary>Child by name; a path "a/b" goes down several levels.</summary>
         public Transform Find(string n)
         {

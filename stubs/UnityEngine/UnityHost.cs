@@ -104,12 +104,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>GetKeyDown(key) is true during the next frame.</summary>
-        public static void PressKey(KeyCode key)
-        {
-            Input.keys_pending.Add(key);
-        }
-
         /// <summary>Sends OnApplicationPause(paused) to every behaviour.</summary>
         public static void Pause(bool paused)
         {
