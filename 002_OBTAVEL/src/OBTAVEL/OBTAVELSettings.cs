@@ -17,12 +17,6 @@ namespace OBTAVEL
                 if (loaded == null)
                 {
                     loaded = Resources.Load<ProjectSettingsContainer>("OBTAVELSettings");
-                    if (loaded == null)
-                    {
-                        // Empty settings keep the callers working: no providers, no click sound.
-                        Debug.LogError("OBTAVELSettings: resource OBTAVELSettings not found.");
-                        loaded = ScriptableObject.CreateInstance<ProjectSettingsContainer>();
-                    }
                 }
                 return loaded;
             }
