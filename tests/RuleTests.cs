@@ -244,6 +244,19 @@ public class RuleTests : Host
     }
 
     [Fact]
+    public void TouchSchemeSteersTowardTheFinger()
+    {
+        Start(Scenes.game);
+        var player = PlayerController.Instance.transform;
+        UnityHost.TouchDown(new Vector2(100, 900));
+        UnityHost.Run(2);
+        Assert.True(player.position.x < 0);
+        UnityHost.TouchMove(new Vector2(620, 900));
+        UnityHost.Run(2);
+        Assert.True(player.position.x > 1);
+    }
+
+    [Fact]
     public void CarBumpOnlySlowsWhileTrainEndsTheRunAtOnce()
     {
         Start(Scenes.game);
