@@ -47,26 +47,12 @@ namespace OBTAVEL.IAP
 
         public static ProductProperties GetPropertyByName(string product)
         {
-            foreach (ProductProperties prop in GetCatalogue())
-            {
-                if (prop.product == product)
-                {
-                    return prop;
-                }
-            }
-            return null;
+            return Array.Find(GetCatalogue(), prop => prop.product == product);
         }
 
         public static ProductProperties GetPropertyBySku(string sku)
         {
-            foreach (ProductProperties prop in GetCatalogue())
-            {
-                if (prop.sku == sku)
-                {
-                    return prop;
-                }
-            }
-            return null;
+            return Array.Find(GetCatalogue(), prop => prop.sku == sku);
         }
 
         /// <summary>
@@ -122,23 +108,14 @@ namespace OBTAVEL.IAP
         }
 
         /// <summary>
-        /// The catalogue, read on first use; empty (and read again next time) while the resource
-        /// is missing.
+        /// The catalogue, read on first use.
         /// </summary>
         static ProductProperties[] GetCatalogue()
         {
-            if (catalogue != null)
+            if (catalogue == null)
             {
-                return catalogue;
+                catalogue = JsonUtility.FromJson<Catalogue>(Resources.Load<TextAsset>("BillingProducts").text).products;
             }
-            TextAsset asset = Resources.Load<TextAsset>("BillingProducts");
-            if (asset == null)
-            {
-                Debug.LogWarning("Billing: resource BillingProducts not found");
-                return new ProductProperties[0];
-            }
-            Catalogue parsed = JsonUtility.FromJson<Catalogue>(asset.text);
-            catalogue = parsed != null && parsed.products != null ? parsed.products : new ProductProperties[0];
             return catalogue;
         }
     }
