@@ -120,6 +120,12 @@ public class RaceTests : Host
     {
         Start(Scenes.game);
         var achievement = MyAchievement.Instance;
+        var marking = new GameObject("RoadMarking");
+        marking.tag = "roadMarking";
+        marking.AddComponent<BoxCollider2D>();
+        marking.transform.position = PlayerController.Instance.transform.position;
+        UnityHost.Step(1f / 30f);
+        Object.Destroy(marking);
         Tap(AchievePx);
         achievement.SetCountOpenHeroes(2600);
         UnityHost.Run(1);
@@ -131,6 +137,8 @@ public class RaceTests : Host
         Assert.DoesNotContain("ACHIEVEMENTS", Screen());
         Assert.False(PlaygroundController.instance.PAUSE);
         Assert.Equal("HeroGrey0", achievement.cuurrentHeroes[0].sprite.name);
+        UnityHost.Run(PlayerController.Instance.hitTime);
+        Assert.False(PlayerController.Instance.onHit);
         Assert.Empty(UnityHost.exceptions);
     }
 }

@@ -32,6 +32,23 @@ namespace DG.Tweening
         }
 
         /// <summary>
+        /// Plays every paused tween again from where it stopped; returns how many.
+        /// </summary>
+        public static int PlayAll()
+        {
+            int count = 0;
+            foreach (Tween tween in TweenRunner.Active())
+            {
+                if (tween.is_paused)
+                {
+                    tween.is_paused = false;
+                    count++;
+                }
+            }
+            return count;
+        }
+
+        /// <summary>
         /// Sends every active tween, paused ones too, to its end values and fires its OnComplete;
         /// returns how many. Tweens made by those callbacks play normally.
         /// </summary>

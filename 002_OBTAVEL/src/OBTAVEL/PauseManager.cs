@@ -1,11 +1,13 @@
 using System.Collections.Generic;
+using DG.Tweening;
 using OBTAVEL.Audio;
 using UnityEngine;
 
 namespace OBTAVEL
 {
     /// <summary>
-    /// Game pause: stops game time and the sounding streams that do not ignore pause.
+    /// Game pause: stops game time and the sounding streams that do not ignore pause; lifting it
+    /// also plays again the tweens that DOTween.PauseAll stopped.
     /// </summary>
     public static class PauseManager
     {
@@ -38,6 +40,7 @@ namespace OBTAVEL
                     stream.Pause(false);
                 }
                 paused_streams.Clear();
+                DOTween.PlayAll();
             }
         }
     }
