@@ -11,25 +11,15 @@ namespace UnityEngine
     /// <summary>JSON of public and [SerializeField] fields; enums as ints, byte[] as a number array; unknown fields ignored.</summary>
     public static class JsonUtility
     {
-        private static readonly JsonSerializerOptions compact = MakeOptions(false);
-        private static readonly JsonSerializerOptions pretty = MakeOptions(true);
+        private static readonly JsonSerializerOptions compact = MakeOptions();
 
         public static T FromJson<T>(string json)
         {
-            return (T)FromJson(json, typeof(T));
-        }
-
-        public static object FromJson(string json, Type type)
-        {
             if (string.IsNullOrEmpty(json))
             {
-                return null;
+                return default;
             }
-            object result = type == typeof(string) ? null : CreateInstance(type);
-            if (result is null)
-            {
-                return JsonSerializer.Deserialize(json, type, compact);
-            }
+            T result = Activator.CreateInstance<T>();
             FromJsonOverwrite(json, result);
             return result;
         }
@@ -40,11 +30,7 @@ namespace UnityEngine
             {
                 return;
             }
-            using JsonDocument document = JsonDocument.Parse(json, new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip });
-            if (document.RootElement.ValueKind != JsonValueKind.Object)
-            {
-                throw new ArgumentException("JSON must represent an object type.");
-            }
+            using JsonDocument document = JsonDocument.Parse(json);
             foreach (FieldInfo field in Fields(objectToOverwrite.GetType()))
             {
                 if (document.RootElement.TryGetProperty(field.Name, out JsonElement element))
@@ -56,16 +42,11 @@ namespace UnityEngine
 
         public static string ToJson(object obj)
         {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
             if (obj is null)
             {
                 return "";
             }
-            return JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : compact);
+            return JsonSerializer.Serialize(obj, obj.GetType(), compact);
         }
 
         /// <summary>Instance fields JsonUtility writes: public or [SerializeField], not [NonSerialized], readonly, or engine objects; base classes first.</summary>
@@ -91,30 +72,11 @@ namespace UnityEngine
             return fields;
         }
 
-        private static object CreateInstance(Type type)
-        {
-            if (type.IsValueType || type.IsArray || type.IsAbstract || type.IsInterface)
-            {
-                return type.IsValueType ? Activator.CreateInstance(type) : null;
-            }
-            if (typeof(ScriptableObject).IsAssignableFrom(type))
-            {
-                return ScriptableObject.CreateInstance(type);
-            }
-            return type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) is null
-                ? System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type)
-                : Activator.CreateInstance(type, true);
-        }
-
-        private static JsonSerializerOptions MakeOptions(bool indented)
+        private static JsonSerializerOptions MakeOptions()
         {
             var options = new JsonSerializerOptions
             {
                 IncludeFields = true,
-                WriteIndented = indented,
-                AllowTrailingCommas = true,
-                ReadCommentHandling = JsonCommentHandling.Skip,
-                NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals,
                 TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { UseSerializedFields } }
             };
             options.Converters.Add(new ByteArrayConverter());
@@ -137,25 +99,12 @@ namespace UnityEngine
                 property.Set = (target, value) => f.SetValue(target, value);
                 info.Properties.Add(property);
             }
-            if (info.CreateObject is null && !info.Type.IsAbstract && !info.Type.IsInterface)
-            {
-                Type type = info.Type;
-                info.CreateObject = () => CreateInstance(type);
-            }
         }
 
         private sealed class ByteArrayConverter : JsonConverter<byte[]>
         {
             public override byte[] Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
             {
-                if (reader.TokenType == JsonTokenType.Null)
-                {
-                    return null;
-                }
-                if (reader.TokenType == JsonTokenType.String)
-                {
-                    return reader.GetBytesFromBase64();
-                }
                 var bytes = new List<byte>();
                 while (reader.Read() && reader.TokenType != JsonTokenType.EndArray)
                 {
