@@ -12,22 +12,10 @@ namespace UnityEngine
         private static readonly Assembly engine_assembly = typeof(Object).Assembly;
         private static readonly Dictionary<Type, List<FieldInfo>> field_cache = new Dictionary<Type, List<FieldInfo>>();
 
-        internal static Object Instantiate(Object original, Transform parent, bool has_parent, bool world_position_stays)
+        internal static Object Instantiate(Object original, Transform parent)
         {
-            if (original is null)
-            {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
-            GameObject source = original as GameObject ?? (original as Component)?.game_object;
+            GameObject source = original as GameObject ?? ((Component)original).game_object;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            if (source is null)
-            {
-                Object copy = (Object)CreateInstance(original.GetType());
-                map[original] = copy;
-                CopyFields(original, copy, map);
-                copy.object_name = original.name + "(Clone)";
-                return copy;
-            }
             Engine.BeginDefer();
             try
             {
@@ -40,22 +28,7 @@ namespace UnityEngine
                     }
                 }
                 clone.object_name = source.name + "(Clone)";
-                Transform t = clone.transform_component;
-                Transform s = source.transform_component;
-                if (has_parent && parent is not null)
-                {
-                    Engine.SetParent(t, parent, false);
-                    if (world_position_stays)
-                    {
-                        t.rotation = s.rotation;
-                        t.position = s.position;
-                    }
-                }
-                else if (s.parent_transform is not null && t is not RectTransform)
-                {
-                    t.rotation = s.rotation;
-                    t.position = s.position;
-                }
+                Engine.SetParent(clone.transform_component, parent, false);
                 return (Object)map[original];
             }
             finally
@@ -166,9 +139,8 @@ namespace UnityEngine
                 case Object obj:
                     return map.TryGetValue(obj, out object mapped) ? mapped : obj;
                 case string _:
+                case Delegate _:
                     return value;
-                case Delegate d:
-                    return CopyDelegate(d, map);
             }
             Type type = value.GetType();
             if (type.IsValueType)
@@ -207,22 +179,6 @@ namespace UnityEngine
                 return copy;
             }
             return value;
-        }
-
-        /// <summary>Rebinds delegate targets that lie inside the cloned hierarchy.</summary>
-        private static Delegate CopyDelegate(Delegate d, Dictionary<object, object> map)
-        {
-            Delegate result = null;
-            foreach (Delegate single in d.GetInvocationList())
-            {
-                Delegate copy = single;
-                if (single.Target is not null && map.TryGetValue(single.Target, out object target))
-                {
-                    copy = Delegate.CreateDelegate(single.GetType(), target, single.Method);
-                }
-                result = Delegate.Combine(result, copy);
-            }
-            return result;
         }
 
         private static object CreateInstance(Type type)

@@ -45,19 +45,14 @@ namespace UnityEngine
             root.gameObject.dont_destroy = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, null, false, false);
-        }
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Cloner.Instantiate(original, parent, true, false);
+            return (T)Cloner.Instantiate(original, parent);
         }
 
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
-            return (T)Cloner.Instantiate(original, parent, true, worldPositionStays);
+            return (T)Cloner.Instantiate(original, parent);
         }
 
         /// <summary>First live component of type T on an active object (enabled if a Behaviour).</summary>
