@@ -34,7 +34,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => game_object.GetComponent<T>();
-        public Component GetComponent(Type type) => game_object.GetComponent(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) => game_object.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => game_object.GetComponentsInChildren<T>(includeInactive);
     }

@@ -29,9 +29,4 @@ namespace UnityEngine
             this.seconds = seconds;
         }
     }
-
-    /// <summary>Waits until the next frame.</summary>
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
 }

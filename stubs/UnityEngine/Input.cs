@@ -36,7 +36,6 @@ namespace UnityEngine
         internal static Vector3 accel = new Vector3(0f, 0f, -1f);
 
         public static int touchCount => current.Length;
-        public static Touch[] touches => (Touch[])current.Clone();
 
         public static Touch GetTouch(int index)
         {

@@ -60,9 +60,6 @@ namespace UnityEngine
             Data.ints[key] = value;
         }
 
-        public static string GetString(string key) => GetString(key, "");
-        public static string GetString(string key, string defaultValue) => Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
-
         public static void SetString(string key, string value)
         {
             DeleteKey(key);

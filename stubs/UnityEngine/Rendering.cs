@@ -5,14 +5,11 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5
+        RGBA32 = 4
     }
 
     public enum FilterMode
     {
-        Point = 0,
         Bilinear = 1,
         Trilinear = 2
     }

@@ -11,11 +11,6 @@ namespace UnityEngine
             return Load(path, typeof(T)) as T;
         }
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
         private static Object Load(string path, System.Type type)
         {
             string root = Path.Combine(Application.dataPath, "Resources", path);

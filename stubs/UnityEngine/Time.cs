@@ -56,12 +56,6 @@ namespace UnityEngine
         public static int width => screen_width;
         public static int height => screen_height;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            screen_width = width;
-            screen_height = height;
-        }
     }
 
     /// <summary>Values for Screen.sleepTimeout.</summary>

@@ -81,30 +81,6 @@ namespace UnityEngine
             Engine.SetParent(this, parent, worldPositionStays);
         }
 
-        /// <summary>Child by name; a path "a/b" goes down several levels.</summary>
-        public Transform Find(string n)
-        {
-            Transform current = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform child in current.children)
-                {
-                    if (child.name == part)
-                    {
-                        next = child;
-                        break;
-                    }
-                }
-                if (next is null)
-                {
-                    return null;
-                }
-                current = next;
-            }
-            return current;
-        }
-
         /// <summary>Enumerates the children (a copy taken when enumeration starts).</summary>
         public IEnumerator GetEnumerator()
         {

@@ -35,9 +35,6 @@ namespace UnityEngine
         /// <summary>Exceptions thrown by scripts' messages, coroutines, invokes and clicks (each is also logged).</summary>
         public static readonly List<Exception> exceptions = new List<Exception>();
 
-        /// <summary>True once Application.Quit or Quit ran.</summary>
-        public static bool has_quit;
-
         public static Vector3 acceleration
         {
             get => Input.accel;
@@ -115,7 +112,6 @@ namespace UnityEngine
         {
             Engine.Broadcast("OnApplicationQuit", null);
             PlayerPrefs.Save();
-            has_quit = true;
         }
 
         /// <summary>For tests: destroys every object without messages and clears input, time, invokes, coroutines, prefs in memory and the observations.</summary>
@@ -128,7 +124,6 @@ namespace UnityEngine
             opened_urls.Clear();
             exceptions.Clear();
             vibrations = 0;
-            has_quit = false;
         }
     }
 }
