@@ -7,9 +7,7 @@ namespace OBTAVEL.IAP
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        NonConsumable = 1
     }
 
     /// <summary>
@@ -53,15 +51,6 @@ namespace OBTAVEL.IAP
         public static ProductProperties GetPropertyBySku(string sku)
         {
             return Array.Find(GetCatalogue(), prop => prop.sku == sku);
-        }
-
-        /// <summary>
-        /// Product name for a SKU, or null.
-        /// </summary>
-        public static string GetProduct(string sku_alias)
-        {
-            ProductProperties prop = GetPropertyBySku(sku_alias);
-            return prop == null ? null : prop.product;
         }
 
         /// <summary>
