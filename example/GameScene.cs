@@ -19,9 +19,7 @@ namespace Example
         public static readonly Vector2 ResumePx = ToScreen(0, 0.8f);
         public static readonly Vector2 PauseMenuPx = ToScreen(0, -0.6f);
         public static readonly Vector2 PauseRestartPx = ToScreen(0, -2f);
-        public static readonly Vector2 OverRestartPx = ToScreen(0, 0);
         public static readonly Vector2 OverMenuPx = ToScreen(0, -1.3f);
-        public static readonly Vector2 OverPlayPx = ToScreen(0, -2.6f);
         public static readonly Vector2 SpeedUpPx = ToScreen(2.2f, -4.4f);
         public static readonly Vector2 SpeedDownPx = ToScreen(-2.2f, -4.4f);
         public static readonly Vector2 MoveLeftPx = ToScreen(-1.4f, -3.2f);

@@ -46,7 +46,6 @@ namespace Example
         public static readonly Vector2 RateUsPx = new Vector2(360, 800);
         public static readonly Vector2 ContinuePx = new Vector2(360, 640);
         public static readonly Vector2 RateNowPx = new Vector2(360, 740);
-        public static readonly Vector2 GoToRatePx = new Vector2(360, 610);
         public static readonly Vector2 LaterPx = new Vector2(360, 480);
 
         static void BuildMainMenu()
