@@ -37,11 +37,7 @@ namespace OBTAVEL.SceneManagement
         static string redirected_scene;
         static string suspended_scene;
 
-        /// <summary>
-        /// Framework start-up, before the first scene loads: runs the [AwakeStatic] methods of
-        /// types not yet done, registers one instance of each [InitializeSceneOffer] class and
-        /// lets ServiceFade hear of every loaded scene. Running it again adds nothing twice.
-        /// </summary>
+        /// <summary>Before the first scene: runs [AwakeStatic] methods and registers [InitializeSceneOffer] offers, once each.</summary>
         [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
         static void InitializeFramework()
         {
@@ -70,11 +66,7 @@ namespace OBTAVEL.SceneManagement
             }
         }
 
-        /// <summary>
-        /// Leaving the scene of a shown offer closes the offer and goes to scene_name. Otherwise
-        /// the first offer that is valid, not empty and can be shown is shown; if it has a scene
-        /// the loader goes there and keeps scene_name as the suspended scene, else to scene_name.
-        /// </summary>
+        /// <summary>Goes to scene_name, or first to the scene of the first offer that is shown.</summary>
         public static void SwitchToScene(string scene_name)
         {
             if (string.IsNullOrEmpty(scene_name))
@@ -118,20 +110,13 @@ namespace OBTAVEL.SceneManagement
             Load(scene_name);
         }
 
-        /// <summary>
-        /// The scene the loader was going to when an offer showed its scene instead; null when
-        /// no offer scene is showing.
-        /// </summary>
+        /// <summary>The scene an offer scene put off; null when none is showing.</summary>
         public static string GetSuspendedSceneName()
         {
             return suspended_scene;
         }
 
-        /// <summary>
-        /// Plays a transition without loading a scene: obscures the screen, runs on_obscured,
-        /// then on_revealed after duration seconds of real time (a negative duration means
-        /// DEFAULT_TRANSITION).
-        /// </summary>
+        /// <summary>Obscures the screen, runs on_obscured, then on_revealed after duration real seconds (negative: DEFAULT_TRANSITION).</summary>
         public static void SimulateTransition(Action on_obscured, Action on_revealed, float duration)
         {
             RaiseScreenObscured();

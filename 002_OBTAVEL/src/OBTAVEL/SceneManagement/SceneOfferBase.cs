@@ -3,11 +3,7 @@ using UnityEngine;
 
 namespace OBTAVEL.SceneManagement
 {
-    /// <summary>
-    /// Something the loader may show when switching scenes: a scene shown in place of the target
-    /// (OfferScene), after which the loader goes on to the target. The loader asks offers in
-    /// descending priority; the first that is valid, not empty and can be shown is shown.
-    /// </summary>
+    /// <summary>Something the loader may show when switching scenes, in place of the target.</summary>
     public abstract class SceneOfferBase
     {
         /// <summary>

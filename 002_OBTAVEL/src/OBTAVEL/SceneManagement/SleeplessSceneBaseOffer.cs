@@ -2,11 +2,7 @@ using UnityEngine;
 
 namespace OBTAVEL.SceneManagement
 {
-    /// <summary>
-    /// Keeps the screen awake on the scenes ScenesList names and lets it sleep as the system says
-    /// elsewhere. It is asked before every other offer on each switch, sets the screen for the
-    /// target scene and never redirects. With an empty list it is invalid and does nothing.
-    /// </summary>
+    /// <summary>Keeps the screen awake on the scenes ScenesList names; never redirects.</summary>
     public class SleeplessSceneBaseOffer : SceneOfferBase
     {
         public override int priority

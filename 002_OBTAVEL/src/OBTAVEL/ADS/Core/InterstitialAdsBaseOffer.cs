@@ -2,11 +2,7 @@ using OBTAVEL.SceneManagement;
 
 namespace OBTAVEL.ADS.Core
 {
-    /// <summary>
-    /// Shows an interstitial over a scene switch. ScenesList names the scenes where interstitials
-    /// never show: neither the scene being left nor the target may be listed. The offer is the
-    /// ad itself, so it never redirects to a scene.
-    /// </summary>
+    /// <summary>Shows an interstitial over a scene switch; ScenesList names the scenes where it never shows.</summary>
     public class InterstitialAdsBaseOffer : SceneOfferBase
     {
         public override bool IsValid()
