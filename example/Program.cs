@@ -5,13 +5,7 @@ using Example;
 using OBTAVEL;
 using UnityEngine;
 
-/// <summary>
-/// The host: starts the player on a scene, runs frames of 1/30 s and feeds touches read from
-/// standard input, one a line: "X Y SECONDS" holds a finger at that screen pixel (moving it there
-/// if already down), "- SECONDS" waits with no finger. Every second and at the end it prints the
-/// scene's name and the on-screen UI texts. Logs go to stderr.
-/// Usage: Example [scene] [launch_intent]
-/// </summary>
+/// <summary>The example host; see README.md.</summary>
 static class Program
 {
     const float FrameLength = 1f / 30f;
