@@ -1,10 +1,8 @@
-namespace OBTAVEL.PopularNotify
-{
+namespace OBTAVEL.PopularNotify {
     /// <summary>
     /// An entry of PopularityData.scheduleOfWeek. Nothing reads its contents.
     /// </summary>
     [System.Serializable]
-    public class WeekByCount
-    {
+    public class WeekByCount {
     }
 }
