@@ -6,10 +6,11 @@ using UnityEngine.UI;
 
 namespace UnityEngine
 {
-    /// <summary>Sends pointer events to the top-most UI element under touch 0.</summary>
+    /// <summary>Sends pointer events to the top-most UI element under touch 0; a click needs press and release on the same element.</summary>
     internal static class UiInput
     {
         private static GameObject pressed;
+        private static GameObject click_target;
 
         internal static void Dispatch()
         {
@@ -21,8 +22,9 @@ namespace UnityEngine
             var data = new PointerEventData { position = touch.position };
             if (touch.phase == TouchPhase.Began)
             {
-                pressed = null;
-                foreach (IPointerDownHandler handler in Handlers<IPointerDownHandler>(HitTest(touch.position), out pressed))
+                GameObject hit = HitTest(touch.position);
+                Handlers<IPointerClickHandler>(hit, out click_target);
+                foreach (IPointerDownHandler handler in Handlers<IPointerDownHandler>(hit, out pressed))
                 {
                     Call(() => handler.OnPointerDown(data));
                 }
@@ -37,13 +39,15 @@ namespace UnityEngine
                     }
                 }
                 pressed = null;
-                if (touch.phase == TouchPhase.Ended)
+                List<IPointerClickHandler> clicked = Handlers<IPointerClickHandler>(HitTest(touch.position), out GameObject released);
+                if (touch.phase == TouchPhase.Ended && released is not null && released == click_target)
                 {
-                    foreach (IPointerClickHandler handler in Handlers<IPointerClickHandler>(HitTest(touch.position), out _))
+                    foreach (IPointerClickHandler handler in clicked)
                     {
                         Call(() => handler.OnPointerClick(data));
                     }
                 }
+                click_target = null;
             }
         }
 
@@ -130,6 +134,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             pressed = null;
+            click_target = null;
         }
     }
 }
