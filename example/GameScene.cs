@@ -96,7 +96,9 @@ namespace Example
             // Touch: EasyTouch picks the object under the finger; InputManager finds buttons.
             new GameObject("EasyTouch").AddComponent<EasyTouch>();
             new GameObject("InputManager").AddComponent<InputManager>().touchInputMask = 1 << TouchLayer;
-            var zone = Obj("TouchZone", null, 0, -0.5f, -5);
+            // The zone sits at z 0, where BannerPannelCollider moves the banner's collider: made
+            // later, the banner covers it where they overlap.
+            var zone = Obj("TouchZone", null, 0, -0.5f);
             Box(zone, 5.7f, 9f, "TouchController", 0);
             zone.AddComponent<TouchController>();
             var banner = Obj("BannerCollider", null, 0, -4.5f, -5.5f);
@@ -230,6 +232,7 @@ namespace Example
                 road.bridge.Add(my_bridge);
                 var duck = SpriteObj("Duck", tile.transform, -RoadWidth / 2 - 0.3f, Crossing - 0.3f, 0.3f, 0.3f).gameObject;
                 duck.AddComponent<DuckController>().Duck_Sound = Clip("Duck", 0.5f);
+                duck.AddComponent<DuckIdleAnimation>();
             }
             return tile;
         }
@@ -360,6 +363,30 @@ namespace Example
             ghost.sprite = null;
             achievement.friendGhost = ghost.gameObject;
             return achievement;
+        }
+    }
+
+    /// <summary>
+    /// The duck's idle animation: like the event on its clip, it calls PlayIdleSound once a loop.
+    /// As an animator that culls off screen, it runs only while the duck is in view.
+    /// </summary>
+    public class DuckIdleAnimation : MonoBehaviour
+    {
+        const float LoopLength = 2f;
+        float time;
+
+        void Update()
+        {
+            if (transform.position.y < GetScreen.bottom || transform.position.y > GetScreen.top)
+            {
+                return;
+            }
+            time += Time.deltaTime;
+            if (time >= LoopLength)
+            {
+                time -= LoopLength;
+                GetComponent<DuckController>().PlayIdleSound();
+            }
         }
     }
 }
