@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): AudioClip and AudioSource (state and timing only, no sound).
+// Stand-in for the Unity engine (UnityEngine): AudioClip and AudioSource (state and timing only, no sound; an unmuted start is logged).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -46,6 +46,10 @@ namespace UnityEngine
             if (is_playing && !playing.Contains(this))
             {
                 playing.Add(this);
+            }
+            if (is_playing && !mute)
+            {
+                Debug.Log("Audio: play " + clip.name);
             }
         }
 
