@@ -121,6 +121,8 @@ public class MenuTests : Host
         Assert.Equal(1.05f, box.size.y, 3);
         Assert.Equal(0.4375f, box.offset.y, 3);
         Assert.Equal(-5f, box.transform.position.y, 3);
+        Tap(new Vector2(360, 30), 1);
+        Assert.Equal(0f, WorldMove.instance.GetVelosity());
         Load(Scenes.MainMenu);
         Assert.False(ManagerGoogle.IsBannerShown());
         Assert.True(ManagerGoogle.IsNativeBannerShown());
@@ -164,8 +166,13 @@ public class MenuTests : Host
     {
         Start(Scenes.MainMenu);
         Assert.Null(Find<AudioToggle>("Music"));
+        UnityHost.TouchDown(VibroPx);
+        UnityHost.Step(1f / 30f);
+        Tap(SoundsPx);
+        Assert.Equal(0, UnityHost.vibrations);
         Tap(SoundsPx);
         Assert.Equal(1, UnityHost.vibrations);
+        Assert.NotNull(Music("Click"));
         Assert.True(Music("MenuMusic").mute);
         Tap(VibroPx);
         Assert.False(Vibration.IsEnabled());

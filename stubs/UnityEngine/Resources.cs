@@ -1,9 +1,11 @@
 // Stand-in for the Unity engine (UnityEngine): Resources loading files from Application.dataPath/Resources.
 using System.IO;
+using System.Reflection;
+using System.Text.Json;
 
 namespace UnityEngine
 {
-    /// <summary>TextAsset from .bytes/.txt/.json, or a ScriptableObject filled from .json; null when absent.</summary>
+    /// <summary>TextAsset from .bytes/.txt/.json, AudioClip from .wav, or a ScriptableObject filled from .json; null when absent.</summary>
     public static class Resources
     {
         public static T Load<T>(string path) where T : Object
@@ -21,9 +23,24 @@ namespace UnityEngine
                     return null;
                 }
                 ScriptableObject asset = ScriptableObject.CreateInstance(type);
-                JsonUtility.FromJsonOverwrite(File.ReadAllText(root + ".json"), asset);
+                string json = File.ReadAllText(root + ".json");
+                JsonUtility.FromJsonOverwrite(json, asset);
                 asset.name = Path.GetFileName(path);
+                // A reference to another asset is written as that asset's resource path.
+                using JsonDocument document = JsonDocument.Parse(json);
+                foreach (FieldInfo field in type.GetFields())
+                {
+                    if (typeof(Object).IsAssignableFrom(field.FieldType) && document.RootElement.TryGetProperty(field.Name, out JsonElement reference))
+                    {
+                        field.SetValue(asset, Load(reference.GetString(), field.FieldType));
+                    }
+                }
                 return asset;
+            }
+            if (type == typeof(AudioClip))
+            {
+                // No sound is played here: the clip only has the name of its .wav.
+                return File.Exists(root + ".wav") ? new AudioClip { name = Path.GetFileName(path) } : null;
             }
             if (!type.IsAssignableFrom(typeof(TextAsset)))
             {
