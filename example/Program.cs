@@ -18,9 +18,9 @@ static class Program
     {
         Console.OutputEncoding = System.Text.Encoding.UTF8;
         string scene = args.Length > 0 ? args[0] : Scenes.game;
-        if (scene != Scenes.game && scene != Scenes.MainMenu && scene != Scenes.HomeADSBox && scene != Scenes.RateMeScene)
+        if (scene != Scenes.game && scene != Scenes.MainMenu && scene != Scenes.RateMeScene)
         {
-            Console.Error.WriteLine("usage: Example [game|MainMenu|HomeADSBox|RateMeScene] [launch_intent] < touches.txt");
+            Console.Error.WriteLine("usage: Example [game|MainMenu|RateMeScene] [launch_intent] < touches.txt");
             return 2;
         }
 
