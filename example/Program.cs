@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using Example;
 using OBTAVEL;
+using OBTAVEL.ADS;
 using UnityEngine;
 
 /// <summary>The example host; see README.md.</summary>
@@ -42,12 +43,18 @@ static class Program
             {
                 continue;
             }
+            if (parts.Length == 1 && parts[0] == "ad")
+            {
+                // The ad network reports an interstitial loaded.
+                AdEventsListener.SetAdReady(AdEventsListener.EventSource.Video, AdNetwork.AdMob, true);
+                continue;
+            }
             float x = 0, y = 0, seconds;
             bool lift = parts.Length == 2 && parts[0] == "-";
             bool hold = parts.Length == 3 && Number(parts[0], out x) && Number(parts[1], out y);
             if (!(lift || hold) || !Number(parts[parts.Length - 1], out seconds))
             {
-                Console.Error.WriteLine("skipped line (want \"X Y SECONDS\" or \"- SECONDS\"): " + line);
+                Console.Error.WriteLine("skipped line (want \"X Y SECONDS\", \"- SECONDS\" or \"ad\"): " + line);
                 continue;
             }
 
