@@ -50,11 +50,19 @@ static class Program
                 continue;
             }
             float x = 0, y = 0, seconds;
+            if (parts.Length == 2 && parts[0] == "away" && Number(parts[1], out seconds))
+            {
+                // No frames run in the background, and the stand-in's clock moves only with
+                // frames, so the game's clock stands still while the app is away.
+                UnityHost.Pause(true);
+                UnityHost.Pause(false);
+                continue;
+            }
             bool lift = parts.Length == 2 && parts[0] == "-";
             bool hold = parts.Length == 3 && Number(parts[0], out x) && Number(parts[1], out y);
             if (!(lift || hold) || !Number(parts[parts.Length - 1], out seconds))
             {
-                Console.Error.WriteLine("skipped line (want \"X Y SECONDS\", \"- SECONDS\" or \"ad\"): " + line);
+                Console.Error.WriteLine("skipped line (want \"X Y SECONDS\", \"- SECONDS\", \"ad\" or \"away SECONDS\"): " + line);
                 continue;
             }
 
