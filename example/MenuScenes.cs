@@ -147,6 +147,7 @@ namespace Example
             blocker.SetActive(false);
             children.blocker = blocker;
             children.gamesContainer = UiRect("Games", ui, 360, 640, 660, 320);
+            children.gamesContainer.gameObject.AddComponent<HorizontalLayoutGroup>().spacing = 30;
             children.gamesContainer.gameObject.SetActive(false);
             children.marketAndroidIcon = Blank("GooglePlay");
             children.marketIosIcon = Blank("AppStore");

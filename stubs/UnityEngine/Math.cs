@@ -261,6 +261,7 @@ namespace UnityEngine
         public float yMin => Math.Min(m_y, m_y + m_height);
         public float xMax => Math.Max(m_x, m_x + m_width);
         public float yMax => Math.Max(m_y, m_y + m_height);
+        public Vector2 center => new Vector2(m_x + m_width / 2f, m_y + m_height / 2f);
 
         /// <summary>True when the point lies inside or on the minimum edges.</summary>
         public bool Contains(Vector2 point)

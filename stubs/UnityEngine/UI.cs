@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine (UnityEngine, UnityEngine.UI): Canvas, CanvasGroup, Graphic, Image, Text, Button, Toggle.
+// Stand-in for the Unity engine (UnityEngine, UnityEngine.UI): Canvas, CanvasGroup, Graphic, Image, Text, Button, Toggle, HorizontalLayoutGroup.
 using System;
+using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -110,6 +111,37 @@ namespace UnityEngine.UI
             if (IsInteractable())
             {
                 isOn = !isOn;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Places its active children side by side, spacing apart, centred in its rectangle (as with
+    /// childAlignment MiddleCenter), each frame; the children keep their sizes.
+    /// </summary>
+    [RequireComponent(typeof(RectTransform))]
+    public class HorizontalLayoutGroup : MonoBehaviour
+    {
+        public float spacing { get; set; }
+
+        private void LateUpdate()
+        {
+            var items = new List<RectTransform>();
+            float x = spacing / 2f;
+            foreach (Transform child in transform.children)
+            {
+                if (child.game_object.active_self && child is RectTransform item)
+                {
+                    items.Add(item);
+                    x -= (item.rect.width + spacing) / 2f;
+                }
+            }
+            Vector2 center = ((RectTransform)transform).rect.center;
+            foreach (RectTransform item in items)
+            {
+                Rect r = item.rect;
+                item.localPosition = new Vector3(center.x + x - r.x, center.y - r.center.y, item.localPosition.z);
+                x += r.width + spacing;
             }
         }
     }
