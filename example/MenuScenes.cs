@@ -17,11 +17,14 @@ namespace Example
     public static partial class SceneBuilders
     {
         /// <summary>
-        /// Address of the sample popularity data copied beside the program.
+        /// The popularity data file: a name beside the program, where the samples are copied, or a
+        /// full path; PopularityUrl is its address.
         /// </summary>
+        public static string popularity_file = "popularity.json";
+
         public static string PopularityUrl
         {
-            get { return new Uri(System.IO.Path.Combine(AppContext.BaseDirectory, "popularity.json")).AbsoluteUri; }
+            get { return new Uri(System.IO.Path.Combine(AppContext.BaseDirectory, popularity_file)).AbsoluteUri; }
         }
 
         /// <summary>

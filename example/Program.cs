@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Net;
 using Example;
 using OBTAVEL;
 using OBTAVEL.ADS;
@@ -10,6 +11,9 @@ using UnityEngine;
 static class Program
 {
     const float FrameLength = 1f / 30f;
+
+    /// <summary>Port of the content host on 127.0.0.1, as popularity-children.json names it.</summary>
+    const int ContentPort = 47013;
 
     static int frames;
     static int printed_second;
@@ -21,7 +25,7 @@ static class Program
         string scene = args.Length > 0 ? args[0] : Scenes.game;
         if (scene != Scenes.game && scene != Scenes.MainMenu && scene != Scenes.RateMeScene)
         {
-            Console.Error.WriteLine("usage: Example [game|MainMenu|RateMeScene] [launch_intent] < touches.txt");
+            Console.Error.WriteLine("usage: Example [game|MainMenu|RateMeScene] [launch_intent] [popularity_file] < touches.txt");
             return 2;
         }
 
@@ -29,6 +33,19 @@ static class Program
         if (args.Length > 1)
         {
             NativeNotifications.SetLaunchIntent(args[1]);
+        }
+        if (args.Length > 2)
+        {
+            SceneBuilders.popularity_file = args[2];
+        }
+        // Serves the children's cards' icons from content/ until the program ends.
+        try
+        {
+            new ContentHost(Path.Combine(AppContext.BaseDirectory, "content"), ContentPort);
+        }
+        catch (HttpListenerException e)
+        {
+            Console.Error.WriteLine("content host not started: " + e.Message);
         }
         UnityEngine.Random.InitState(1);
         SceneBuilders.RegisterAll();
