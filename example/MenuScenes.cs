@@ -17,11 +17,14 @@ namespace Example
     public static partial class SceneBuilders
     {
         /// <summary>
-        /// Address of the sample popularity data copied beside the program.
+        /// The popularity data file: a name beside the program, where the samples are copied, or a
+        /// full path; PopularityUrl is its address.
         /// </summary>
+        public static string popularity_file = "popularity.json";
+
         public static string PopularityUrl
         {
-            get { return new Uri(System.IO.Path.Combine(AppContext.BaseDirectory, "popularity.json")).AbsoluteUri; }
+            get { return new Uri(System.IO.Path.Combine(AppContext.BaseDirectory, popularity_file)).AbsoluteUri; }
         }
 
         /// <summary>
@@ -147,6 +150,7 @@ namespace Example
             blocker.SetActive(false);
             children.blocker = blocker;
             children.gamesContainer = UiRect("Games", ui, 360, 640, 660, 320);
+            children.gamesContainer.gameObject.AddComponent<HorizontalLayoutGroup>().spacing = 30;
             children.gamesContainer.gameObject.SetActive(false);
             children.marketAndroidIcon = Blank("GooglePlay");
             children.marketIosIcon = Blank("AppStore");

@@ -1,14 +1,19 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Net;
 using Example;
 using OBTAVEL;
+using OBTAVEL.ADS;
 using UnityEngine;
 
 /// <summary>The example host; see README.md.</summary>
 static class Program
 {
     const float FrameLength = 1f / 30f;
+
+    /// <summary>Port of the content host on 127.0.0.1, as popularity-children.json names it.</summary>
+    const int ContentPort = 47013;
 
     static int frames;
     static int printed_second;
@@ -18,9 +23,9 @@ static class Program
     {
         Console.OutputEncoding = System.Text.Encoding.UTF8;
         string scene = args.Length > 0 ? args[0] : Scenes.game;
-        if (scene != Scenes.game && scene != Scenes.MainMenu && scene != Scenes.HomeADSBox && scene != Scenes.RateMeScene)
+        if (scene != Scenes.game && scene != Scenes.MainMenu && scene != Scenes.RateMeScene)
         {
-            Console.Error.WriteLine("usage: Example [game|MainMenu|HomeADSBox|RateMeScene] [launch_intent] < touches.txt");
+            Console.Error.WriteLine("usage: Example [game|MainMenu|RateMeScene] [launch_intent] [popularity_file] < touches.txt");
             return 2;
         }
 
@@ -28,6 +33,19 @@ static class Program
         if (args.Length > 1)
         {
             NativeNotifications.SetLaunchIntent(args[1]);
+        }
+        if (args.Length > 2)
+        {
+            SceneBuilders.popularity_file = args[2];
+        }
+        // Serves the children's cards' icons from content/ until the program ends.
+        try
+        {
+            new ContentHost(Path.Combine(AppContext.BaseDirectory, "content"), ContentPort);
+        }
+        catch (HttpListenerException e)
+        {
+            Console.Error.WriteLine("content host not started: " + e.Message);
         }
         UnityEngine.Random.InitState(1);
         SceneBuilders.RegisterAll();
@@ -42,12 +60,26 @@ static class Program
             {
                 continue;
             }
+            if (parts.Length == 1 && parts[0] == "ad")
+            {
+                // The ad network reports an interstitial loaded.
+                AdEventsListener.SetAdReady(AdEventsListener.EventSource.Video, AdNetwork.AdMob, true);
+                continue;
+            }
             float x = 0, y = 0, seconds;
+            if (parts.Length == 2 && parts[0] == "away" && Number(parts[1], out seconds))
+            {
+                // No frames run in the background, and the stand-in's clock moves only with
+                // frames, so the game's clock stands still while the app is away.
+                UnityHost.Pause(true);
+                UnityHost.Pause(false);
+                continue;
+            }
             bool lift = parts.Length == 2 && parts[0] == "-";
             bool hold = parts.Length == 3 && Number(parts[0], out x) && Number(parts[1], out y);
             if (!(lift || hold) || !Number(parts[parts.Length - 1], out seconds))
             {
-                Console.Error.WriteLine("skipped line (want \"X Y SECONDS\" or \"- SECONDS\"): " + line);
+                Console.Error.WriteLine("skipped line (want \"X Y SECONDS\", \"- SECONDS\", \"ad\" or \"away SECONDS\"): " + line);
                 continue;
             }
 
