@@ -19,16 +19,7 @@ namespace DG.Tweening
         /// </summary>
         public static int PauseAll()
         {
-            int count = 0;
-            foreach (Tween tween in TweenRunner.Active())
-            {
-                if (!tween.is_paused)
-                {
-                    tween.is_paused = true;
-                    count++;
-                }
-            }
-            return count;
+            return SetPausedAll(true);
         }
 
         /// <summary>
@@ -36,12 +27,17 @@ namespace DG.Tweening
         /// </summary>
         public static int PlayAll()
         {
+            return SetPausedAll(false);
+        }
+
+        static int SetPausedAll(bool paused)
+        {
             int count = 0;
             foreach (Tween tween in TweenRunner.Active())
             {
-                if (tween.is_paused)
+                if (tween.is_paused != paused)
                 {
-                    tween.is_paused = false;
+                    tween.is_paused = paused;
                     count++;
                 }
             }
