@@ -96,6 +96,29 @@ public class MenuTests : Host
     }
 
     [Fact]
+    public void ChildrensBoxGoesOnWithAHiddenCardOrWithoutItsCache()
+    {
+        OpenChildrenBox("{'version':3,'rating':['com.example.a','APP','com.example.b','com.example.c'],'isChildrens':[0,2,0,0],'adsAlias':[3,4],'adsContent':['','']}");
+        var cards = UnityEngine.Object.FindObjectsOfType<HomeAdsChildrenElem>();
+        // A card whose icon can't be had hides; the open one left lets the blocker close the box.
+        cards[1].SetContent("com.example.c", null);
+        UnityHost.Step(1f / 30f);
+        Tap(((RectTransform)cards[0].transform).GetScreenRect().center);
+        UnityHost.Run(1);
+        Tap(new Vector2(360, 100));
+        Assert.Equal(Scenes.game, UnityHost.ActiveScene);
+        File.Delete(Path.Combine(folder, "cache", "ChildrenAds", "AdsData.json"));
+        HomeAdsOffer.ForceShowNextScene();
+        Tap(PausePx);
+        Tap(PauseMenuPx);
+        UnityHost.Run(1.2f);
+        Tap(GiftBoxPx);
+        UnityHost.Run(2);
+        Assert.Equal(Scenes.MainMenu, UnityHost.ActiveScene);
+        Assert.Empty(UnityHost.exceptions);
+    }
+
+    [Fact]
     public void RateNowOpensStoreAndNeverAsksAgain()
     {
         Start(Scenes.RateMeScene);

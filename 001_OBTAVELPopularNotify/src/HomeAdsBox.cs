@@ -573,9 +573,10 @@ namespace OBTAVEL.PopularNotify {
                 }
             }
 
-            // Reports a missing icon but still goes on to a download attempt.
+            // Reports a missing icon and stops: there is nothing to download.
             if (string.IsNullOrEmpty(content) && onLoad != null) {
                 onLoad(alias, null);
+                yield break;
             }
 
             using (WWW downloader = new WWW(content)) {
@@ -670,7 +671,8 @@ namespace OBTAVEL.PopularNotify {
 
         public void Show() {
             bool isExistsElements = false;
-            for (int i = 0; i < elements.Length; i++) {
+            // elements stays null while InitAds still waits for the cached data.
+            for (int i = 0; elements != null && i < elements.Length; i++) {
                 if (elements[i].gameObject.activeSelf) {
                     isExistsElements = true;
                     break;
@@ -691,7 +693,8 @@ namespace OBTAVEL.PopularNotify {
                 // push promotion has been seen.
                 HomeAdsBaseOffer.nextShowByOpenNotify = false;
             } else {
-                // If every card hid itself for lack of an icon, the box closes at once.
+                // With no cards, or if every card hid itself for lack of an icon, the box closes
+                // at once.
                 adsBox.SwitchToNextScene();
             }
         }
@@ -756,11 +759,11 @@ namespace OBTAVEL.PopularNotify {
 
         void OnOpenCard() {
             for (int i = 0; i < elements.Length; i++) {
-                if (!elements[i].isOpen) {
+                if (elements[i].gameObject.activeSelf && !elements[i].isOpen) {
                     return;
                 }
             }
-            // Once every card is open, a tap on the blocker closes the box.
+            // Once every card still shown is open, a tap on the blocker closes the box.
             CanvasBlocker.OnClick += adsBox.SwitchToNextScene;
         }
     }
