@@ -70,6 +70,30 @@ public class RuleTests : Host
         Assert.Equal(0f, world.GetVelosity());
     }
 
+    static float TileSpacing()
+    {
+        var ys = Object.FindObjectsOfType<RoadController>().Select(r => r.transform.position.y).OrderBy(y => y).ToArray();
+        Assert.Equal(2, ys.Length);
+        return ys[1] - ys[0];
+    }
+
+    [Fact]
+    public void RoadTilesStayOneTileApartAndDriftIsPulledBack()
+    {
+        ManagerGoogle.SetAdsEnabled(false);
+        Start(Scenes.game);
+        UnityHost.TouchDown(new Vector2(360, 900));
+        for (int i = 0; i < 30; i++)
+        {
+            UnityHost.Run(0.5f);
+            Assert.InRange(TileSpacing(), MyConstants.markLenght - 0.06f, MyConstants.markLenght + 0.06f);
+        }
+        var top = Object.FindObjectsOfType<RoadController>().OrderBy(r => r.transform.position.y).Last().transform;
+        top.position += new Vector3(0, 1, 0);
+        UnityHost.Step(1f / 30f);
+        Assert.Equal(MyConstants.markLenght - 0.1f, TileSpacing(), 3);
+    }
+
     static PopularityData Data(int version)
     {
         return new PopularityData

@@ -106,7 +106,8 @@ public class WorldMove : MonoBehaviour
     {
         distance += velocity * MyConstants.scoreMultiplier * Time.deltaTime;
 
-        for (int i = 0; i < fonesMove.Count; i++) {
+        // From the end, so a tile that Move swaps out skips none after it.
+        for (int i = fonesMove.Count - 1; i >= 0; i--) {
             Move(fonesMove[i]);
         }
 
@@ -156,9 +157,11 @@ public class WorldMove : MonoBehaviour
             if (obj.position.y > obj1.position.y) {
                 MyVector = obj.position;
                 MyVector.y = obj1.position.y + ( MyConstants.markLenght - 0.1f);
+                obj.position = MyVector;
             } else {
                 MyVector = obj1.position;
                 MyVector.y = obj.position.y + ( MyConstants.markLenght - 0.1f);
+                obj1.position = MyVector;
             }
         }
     }
@@ -189,8 +192,8 @@ public class WorldMove : MonoBehaviour
             go.transform.position = new Vector3(0, -MyConstants.markLenght, 0);
             go.GetComponent<RoadController>().Show();
 
-            // MyUpdate walks fonesMove by index while this removes obj and appends the new tile,
-            // so the tile after obj shifts into obj's index.
+            // MyUpdate walks fonesMove from the end, so removing obj and appending the new tile
+            // leaves the tiles before obj in place.
             fonesMove.Remove(obj);
             obj.GetComponent<RoadController>().Hide();
             obj.gameObject.SetActive(false);
