@@ -94,6 +94,18 @@ public class RuleTests : Host
         Assert.Equal(MyConstants.markLenght - 0.1f, TileSpacing(), 3);
     }
 
+    [Fact]
+    public void TrafficCarChangesSpeedEveryFewSeconds()
+    {
+        var car = new GameObject("Car").AddComponent<CarController>();
+        car.Init();
+        car.StartCoroutine(car.SpeedChanger());
+        UnityHost.Run(2.5f);
+        Assert.Equal(CarController.Move.none, car.currentMove);
+        UnityHost.Run(4);
+        Assert.Equal(CarController.Move.mix, car.currentMove);
+    }
+
     static PopularityData Data(int version)
     {
         return new PopularityData

@@ -362,8 +362,7 @@ public class CarController : MonoBehaviour
 
 		while (true)
 		{
-			// Yields only after a speed change, so between changes this loop spins within one
-			// frame until timer drops below zero.
+			// Counts down one step a second, so a change comes every few seconds.
 			timer--;
 
 			if (timer < 0)
@@ -372,9 +371,9 @@ public class CarController : MonoBehaviour
 
 				if (!isStoped())
 					ChangeSpeed(Random.Range(0, 2) == 0 ? false : true);
-
-				yield return new WaitForSeconds(1);
 			}
+
+			yield return new WaitForSeconds(1);
 		}
 	}
 }
