@@ -128,6 +128,9 @@ public class RaceTests : Host
         Object.Destroy(marking);
         Tap(AchievePx);
         achievement.SetCountOpenHeroes(2600);
+        UnityHost.Run(0.4f);
+        // A tap while the portraits are still being revealed leaves the panel open.
+        Tap(road);
         UnityHost.Run(1);
         Assert.Contains("ACHIEVEMENTS", Screen());
         var sprites = achievement.cuurrentHeroes.Select(h => h.sprite.name).ToArray();

@@ -69,11 +69,10 @@ public class MyAchievement : MonoBehaviour, IExternalLinkView
 
 		MyConstants.anim = true;
 		// The shared MyConstants.anim flag blocks other panels from animating until this scale-in
-		// completes; hero reveal starts only afterwards.
+		// completes; hero reveal starts only afterwards, and clears anim when it ends.
 		transform.DOScale(new Vector3(1, 1, 1), time).SetEase(Ease.InOutElastic).OnComplete(() => {
 			MyConstants.anim = false;
             ShowHero();
-            anim = false;
 		});
 		ExternalLinksManager.AddLink(this);
 	}
