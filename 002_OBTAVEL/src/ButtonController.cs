@@ -156,7 +156,7 @@ public class ButtonController : InputBase
 				// Radio buttons use four sprites: 0 and 1 are up and down when enabled, 2 and 3
 				// are up and down when disabled. With three or fewer sprites, index 3 is never
 				// read and the disabled press falls back to sprite 1.
-				button_renderer.sprite = is_enabled ? sprites[1] : sprites.Length > 2 ? sprites[3] : sprites[1];
+				button_renderer.sprite = is_enabled ? sprites[1] : sprites.Length > 3 ? sprites[3] : sprites[1];
 			}
 		} else if (sprites.Length > 0 && button_renderer != null) {
 			button_renderer.sprite = sprites[1];
@@ -166,7 +166,7 @@ public class ButtonController : InputBase
 	public void ButtonUp() {
 		if (radio) {
 			if (sprites.Length > 0) {
-                // A disabled radio button with three or fewer sprites shows sprite 1 on release,
+                // A disabled radio button with two or fewer sprites shows sprite 1 on release,
                 // so it keeps its pressed look.
                 button_renderer.sprite = is_enabled ? sprites[0] : sprites.Length > 2 ? sprites[2] : sprites[1];
 			}

@@ -137,9 +137,8 @@ public static class Extentions
 
     public static Color SetAlpha(this Color color, byte aValue)
     {
-        // aValue is stored unchanged in a float channel where 1 means opaque. Passing 255 gives
-        // 255, not 1.
-        color.a = aValue;
+        // aValue runs from 0 to 255 and the float channel from 0 to 1, so 255 gives opaque.
+        color.a = aValue / 255f;
         return color;
     }
 
