@@ -45,9 +45,8 @@ public class GoToGameScript : MonoBehaviour
 			if (Slider != null)
 		{
 			Vector2 offset = sliderShown ? Vector2.zero : sliderOffset;
-			// This tween is not joined to seq, so seq's callback may clear isMoving before the
-			// slide finishes.
-			Slider.DOLocalMoveX(sliderShown ? Slider.rect.width : 0f, sliderDeuration).SetEase(Ease.OutBack, 3.0f, 1.4f);
+			// Joined to seq, so a second press kills it too and seq's callback waits for the slide.
+			seq.Join(Slider.DOLocalMoveX(sliderShown ? Slider.rect.width : 0f, sliderDeuration).SetEase(Ease.OutBack, 3.0f, 1.4f));
 		}
 		seq.AppendCallback(()=> { isMoving = false; });
 

@@ -26,6 +26,11 @@ public class InputManager : MonoBehaviour
         SceneLoaderBase.OnScreenObscured += Release;
     }
 
+    void OnDestroy()
+    {
+        SceneLoaderBase.OnScreenObscured -= Release;
+    }
+
     public void Release()
 	{
 		focused.Clear();
@@ -170,9 +175,9 @@ public class InputManager : MonoBehaviour
             }
         }
 
-        // An object with multitouch set gets touch 0 from both this loop and the single-touch
-        // check above.
-        for (int i = 0; i < Input.touchCount; i++)
+        // Touch 0 went through the single-touch check above, so an object with multitouch set
+        // gets the other touches here.
+        for (int i = 1; i < Input.touchCount; i++)
 		{
 			Touch _touch = Input.GetTouch(i);
 			CheckTouch(_touch.phase, _touch.position, true);

@@ -199,11 +199,10 @@ public class PlayerController : MonoBehaviour
 	// Авария
 	public void Accident ()
 	{
-		// Only the last renderer's tween state is kept, so the accident may start while other
-		// renderers still fade.
+		// Any renderer still fading means the last accident is not over yet.
 		bool animation = false;
 		foreach (SpriteRenderer obj in GetComponentsInChildren<SpriteRenderer>()) {
-			animation = DOTween.IsTweening(obj);
+			animation = animation || DOTween.IsTweening(obj);
 		}
 		if (animation == false) {
 			PlaygroundController.instance.Accident();
