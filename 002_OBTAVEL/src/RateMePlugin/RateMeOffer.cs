@@ -19,7 +19,7 @@ namespace RateMePlugin
 
         public RateMeOffer()
         {
-            rate_me_after_end = new HashSet<string>() { Scenes.game.ToString() };
+            rate_me_after_end = new HashSet<string>() { Scenes.game };
         }
 
         public override HashSet<string> ScenesList()
@@ -29,7 +29,7 @@ namespace RateMePlugin
 
         public override string OfferScene()
         {
-            return Scenes.RateMeScene.ToString();
+            return Scenes.RateMeScene;
         }
 
         public override float Interval(string current_scene)
@@ -41,7 +41,7 @@ namespace RateMePlugin
         {
             // All three conditions must hold: target_scene must be MainMenu, the offer must have
             // been shown fewer than two times, and the base rules must agree.
-            return target_scene == Scenes.MainMenu.ToString()
+            return target_scene == Scenes.MainMenu
                 && rate_us_counter < 2
                 && base.CanBeShown(current_scene);
         }

@@ -13,7 +13,7 @@ namespace OBTAVEL.PopularNotify
         /// </summary>
         private readonly HashSet<string> home_ads_after_end = new HashSet<string>()
         {
-            Scenes.game.ToString()
+            Scenes.game
         };
 
         public HomeAdsOffer() : base(false)
@@ -34,7 +34,7 @@ namespace OBTAVEL.PopularNotify
 
         public override string OfferScene()
         {
-            return Scenes.HomeADSBox.ToString();
+            return Scenes.HomeADSBox;
         }
 
         public override float Interval(string current_scene)

@@ -14,11 +14,11 @@ namespace OBTAVEL.SceneManagement
         /// </summary>
         private readonly HashSet<string> not_allowed_interstitial = new HashSet<string>()
         {
-            Scenes.None.ToString(),
-            Scenes.MainMenu.ToString(),
-            Scenes.RateMeScene.ToString(),
-            Scenes.PurchaseMeNew.ToString(),
-            Scenes.HomeADSBox.ToString()
+            Scenes.None,
+            Scenes.MainMenu,
+            Scenes.RateMeScene,
+            Scenes.PurchaseMeNew,
+            Scenes.HomeADSBox
         };
 
         public override HashSet<string> ScenesList()
