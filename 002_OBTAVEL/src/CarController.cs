@@ -352,7 +352,7 @@ public class CarController : MonoBehaviour
 	public bool isStoped()
 	{
 		// Stopped means the base speed is zero, not just a temporary slowdown.
-		return speedTMP == 0 ? true : false;
+		return speedTMP == 0;
 	}
 
 	public IEnumerator SpeedChanger()
@@ -370,7 +370,7 @@ public class CarController : MonoBehaviour
 				timer = Random.Range(3, 7);
 
 				if (!isStoped())
-					ChangeSpeed(Random.Range(0, 2) == 0 ? false : true);
+					ChangeSpeed(Random.Range(0, 2) != 0);
 			}
 
 			yield return new WaitForSeconds(1);

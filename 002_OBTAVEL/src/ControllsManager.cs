@@ -21,9 +21,9 @@ public class ControllsManager : MonoBehaviour
     public void Init()
     {
         // Missing prefs default to enabled, so a first launch uses mixed steering.
-        isEnabledTurnByTouch = PlayerPrefs.GetInt("isEnabledTurnByTouch", 1) == 1 ? true : false;
-        isEnabledAccelByTap = PlayerPrefs.GetInt("isEnabledAccelByTap", 1) == 1 ? true : false;
-        isEnabledMixedTurn = PlayerPrefs.GetInt("isEnabledMixedTurn", 1) == 1 ? true : false;
+        isEnabledTurnByTouch = PlayerPrefs.GetInt("isEnabledTurnByTouch", 1) == 1;
+        isEnabledAccelByTap = PlayerPrefs.GetInt("isEnabledAccelByTap", 1) == 1;
+        isEnabledMixedTurn = PlayerPrefs.GetInt("isEnabledMixedTurn", 1) == 1;
 
         // Mixed steering skips the acceleration toggles, leaving their UI state as set in the
         // scene.

@@ -149,7 +149,7 @@ public class RoadController : MonoBehaviour
             int k = Random.Range(0, position.Length);
             // Retries until it finds a free slot. At least tMin slots must be free or this loops
             // forever. cleanBarriers frees them.
-            for (; position[k] == true;)
+            while (position[k])
             {
                 k = Random.Range(0, position.Length);
             }
@@ -158,7 +158,7 @@ public class RoadController : MonoBehaviour
 
             int smallbarrier = Random.Range(0, WorldMove.instance.SmallBarrier.Count);
             // Likewise needs at least one inactive barrier in WorldMove's SmallBarrier list.
-            for (; WorldMove.instance.SmallBarrier[smallbarrier].isActive();)
+            while (WorldMove.instance.SmallBarrier[smallbarrier].isActive())
             {
                 smallbarrier = Random.Range(0, WorldMove.instance.SmallBarrier.Count);
             }
@@ -355,7 +355,7 @@ public class RoadController : MonoBehaviour
         for (int i = 0; i < line.Count * 0.5f; i++)
         {
             Transform trans = objList[Random.Range(0, objList.Count)];
-            for (; objListAnim.Contains(trans);)
+            while (objListAnim.Contains(trans))
             {
                 trans = objList[Random.Range(0, objList.Count)];
             }

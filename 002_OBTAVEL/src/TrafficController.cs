@@ -111,7 +111,7 @@ public class TrafficController : MonoBehaviour
             botCar.transform.position = botCar.transform.position.SetY(MyConstants.distanceHide);
             botCar.ChangeSpeed(true);
         }else if(botCar.GetCurrentPos().y > -MyConstants.distanceHide && wait){
-            botCar.ChangeSpeed(UnityEngine.Random.Range(0,2)==0?false:true);
+            botCar.ChangeSpeed(UnityEngine.Random.Range(0,2)!=0);
             wait = false;
         }else if(botCar.GetCurrentPos().y < MyConstants.distanceHide && wait){
             botCar.ChangeSpeed(true);
