@@ -53,7 +53,7 @@ public class GoToGameScript : MonoBehaviour
 
 	}
 
-	void bb()
+	void StopMoving()
 	{
 		isMoving = false;
 	}

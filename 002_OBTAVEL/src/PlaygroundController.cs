@@ -410,7 +410,7 @@ using UnityEngine.UI;
             }
         }
 
-        private void cr()
+        private void ShrinkLifeIcon()
         {
             Lifes[Lifes.Count - countLife].transform.DOScale(Vector3.zero, 0.5F).OnComplete(() =>
                 {
@@ -425,7 +425,7 @@ using UnityEngine.UI;
                 });
         }
 
-        private void cs()
+        private void UseLife()
         {
 
             if (countLife == Lifes.Count)
