@@ -422,11 +422,11 @@ namespace OBTAVEL.PopularNotify {
             int new_for_children = 0;
 
             if (popularityData.isChildrens.Length > 0) {
-                // Positions are 1-based. -5 from FindAliasInList means this app wasn't found, and
-                // then the app isn't treated as a children's game.
+                // Positions are 1-based. NOT_FOUND from FindAliasInList means this app wasn't
+                // found, and then the app isn't treated as a children's game.
                 if (ratingHandler.positionInRatingList < 1) {
                     ratingHandler.positionInRatingList = PopularityRating.FindAliasInList(ConstSettings.GetApplicationAlias(), popularityData.rating);
-                    if (ratingHandler.positionInRatingList != -5) {
+                    if (ratingHandler.positionInRatingList != PopularityRating.NOT_FOUND) {
                         ratingHandler.positionInRatingList++;
                         // The isChildrens entry for this app is also the minimum number of cards
                         // to show.

@@ -10,7 +10,7 @@ namespace OBTAVEL.PopularNotify {
         /// <summary>
         /// FindAliasInList's answer for an alias missing from the list.
         /// </summary>
-        const int NOT_FOUND = -5;
+        public const int NOT_FOUND = -5;
 
         /// <summary>
         /// Address of the popularity data (JSON of PopularityData).

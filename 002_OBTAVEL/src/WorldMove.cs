@@ -56,7 +56,7 @@ public class WorldMove : MonoBehaviour
     {
         // Pools PlatformType0 to PlatformType6. Index 0 supplies the two starting tiles, and
         // endless mode picks any of the seven.
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < LevelController.typesCount; i++)
         {
             fonePools.Add(PoolManager.GetPoolByName("PlatformType" + i));
         }
@@ -184,7 +184,7 @@ public class WorldMove : MonoBehaviour
 
             GameObject go;
             if (infinitLevel) {
-                int level = UnityEngine.Random.Range(0, 7);
+                int level = UnityEngine.Random.Range(0, LevelController.typesCount);
                 go = fonePools[level].GetPooledObject(true);
             }
             else
