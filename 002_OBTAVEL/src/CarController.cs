@@ -96,7 +96,6 @@ public class CarController : MonoBehaviour
         // Depth is recomputed from y every frame so lower cars draw in front.
         MyVector.z = PlaygroundController.calcZpositionCar(transform.position.y);
         transform.position = MyVector;
-        MyVector = Vector3.zero;
 
         worldVelosity = world.GetVelosity();
         calcAccelerate = 0.5f;

@@ -77,7 +77,7 @@ public static class GEffects
     /// </summary>
     public static void Move(GameObject obj, float time, float dx, float dy, float delay = 0, Callback onStart = null, Callback onEnd = null)
     {
-        Vector2 pos = (Vector2)obj.transform.position;
+        Vector2 pos = obj.transform.position;
         GThreadParams param = new GThreadParams();
         param.position = new Vector2(pos.x + dx, pos.y + dy);
         GTransitions.To(obj, time, delay, param, TRANSITION_TYPE.POSITION, onStart, onEnd);

@@ -403,7 +403,6 @@ using UnityEngine.UI;
         {
             foreach (var item in ObjectsAll)
             {
-                MyConstants.vec = Vector3.zero;
                 MyConstants.vec = item.position;
                 MyConstants.vec.z = calcZpositionCar(MyConstants.vec.y);
                 item.position = MyConstants.vec;
