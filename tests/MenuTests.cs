@@ -12,7 +12,7 @@ using Xunit;
 using static Example.SceneBuilders;
 
 /// <summary>
-/// Jobs 6-14: offers, gift box, children's cards, rate-me, banners, purchases, sound, links, tweens.
+/// Offers, gift box, children's cards, rate-me, banners, purchases, sound, links and tweens.
 /// </summary>
 public class MenuTests : Host
 {

@@ -5,7 +5,7 @@ using Xunit;
 using static Example.SceneBuilders;
 
 /// <summary>
-/// Jobs 1-5: the game scene driven like a player.
+/// The game scene driven like a player: race, steering, crashes and lives, pause and menus, heroes.
 /// </summary>
 public class RaceTests : Host
 {

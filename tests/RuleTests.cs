@@ -9,7 +9,7 @@ using Xunit;
 using static Example.SceneBuilders;
 
 /// <summary>
-/// The rules the jobs rest on: level mix and start, speed, children's content, offers, controls,
+/// The rules the game rests on: level mix and start, speed, children's content, offers, controls,
 /// tweens and heroes.
 /// </summary>
 public class RuleTests : Host
