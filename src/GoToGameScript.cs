@@ -48,7 +48,7 @@ public class GoToGameScript : MonoBehaviour
 			// Joined to seq, so a second press kills it too and seq's callback waits for the slide.
 			seq.Join(Slider.DOLocalMoveX(sliderShown ? Slider.rect.width : 0f, sliderDeuration).SetEase(Ease.OutBack, 3.0f, 1.4f));
 		}
-		seq.AppendCallback(()=> { isMoving = false; });
+		seq.AppendCallback(StopMoving);
 
 
 	}

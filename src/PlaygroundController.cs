@@ -239,20 +239,7 @@ using UnityEngine.UI;
                 return;
             }
 
-            Lifes[Lifes.Count - countLife].transform.DOShakeScale(0.7F, 1, 10, 90).OnComplete(() =>
-                {
-                    Lifes[Lifes.Count - countLife].transform.DOScale(Vector3.zero, 0.5F).OnComplete(() =>
-                        {
-                            if (countLife == Lifes.Count)
-                            {
-                                ShowMyAchieve(true);
-                            }
-                            else
-                            {
-                                countLife++;
-                            }
-                        });
-                });
+            Lifes[Lifes.Count - countLife].transform.DOShakeScale(0.7F, 1, 10, 90).OnComplete(ShrinkLifeIcon);
 
         }
 
@@ -411,17 +398,7 @@ using UnityEngine.UI;
 
         private void ShrinkLifeIcon()
         {
-            Lifes[Lifes.Count - countLife].transform.DOScale(Vector3.zero, 0.5F).OnComplete(() =>
-                {
-                    if (countLife == Lifes.Count)
-                    {
-                        ShowMyAchieve(true);
-                    }
-                    else
-                    {
-                        countLife++;
-                    }
-                });
+            Lifes[Lifes.Count - countLife].transform.DOScale(Vector3.zero, 0.5F).OnComplete(UseLife);
         }
 
         private void UseLife()
